@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class CoinAudioManager : MonoBehaviour {
+
+	private AudioSource source;
+
+	private void Awake()
+	{
+		source = GetComponent<AudioSource>();
+	}
+
+	public void PlayCoinCollect()
+	{ 
+		source.Play();
+		// A pitch between 0.6 and 0.8 varies the sound between pickups.
+		float r = UnityEngine.Random.Range(0.6f, 0.8f);
+		source.pitch = r;
+	}
+}
