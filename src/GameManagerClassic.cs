@@ -85,7 +85,7 @@ public class GameManagerClassic : MonoBehaviour
 
 	/// <summary>
 	/// Only the first decision of a swipe counts; On_SwipeStart clears gestured. A swipe within 40
-	/// degrees of the current heading keeps the direction. Otherwise, moving Down turns Right for
+	/// degrees of the current heading keeps the direction. Otherwise, moving Up or Down turns Right for
 	/// angles strictly between -135 and 45, else Left. Moving Left or Right turns Up for angles
 	/// strictly between -45 and 135, else Down. Example: heading Right (-45) and swiping at 60
 	/// turns Up.
@@ -118,7 +118,7 @@ public class GameManagerClassic : MonoBehaviour
 					nextDirection = currentDirection;
 					gestured = true;
 				} else {
-					if (currentDirection == Directions.Down || currentDirection == Directions.Null) {
+					if (currentDirection == Directions.Down || currentDirection == Directions.Up) {
 						if (swipeAngle > -135 && swipeAngle < 45) {
 							nextDirection = Directions.Right;
 							gestured = true;
@@ -171,7 +171,7 @@ public class GameManagerClassic : MonoBehaviour
 					nextDirection = currentDirection;
 					gestured = true;
 				} else {
-					if (currentDirection == Directions.Down || currentDirection == Directions.Null) {
+					if (currentDirection == Directions.Down || currentDirection == Directions.Up) {
 						if (swipeAngle > -135 && swipeAngle < 45) {
 							nextDirection = Directions.Right;
 							gestured = true;
@@ -574,7 +574,9 @@ public class GameManagerClassic : MonoBehaviour
 				deadParticle.transform.position = snakeHead.gameObject.transform.position;
 				deadParticle.GetComponent<ParticleSystem> ().Play ();
 			}
-			OnGameOver.Invoke ();
+			if (OnGameOver != null) {
+				OnGameOver.Invoke ();
+			}
 			StartCoroutine (GameOver (1.5f));
 			if (dieSounds != null && dieSounds.Length > 0) {
 				StartCoroutine (PlaySounds (dieSounds, 0.3f));

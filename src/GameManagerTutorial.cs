@@ -118,7 +118,7 @@ public class GameManagerTutorial : MonoBehaviour
             // until the next SwipeStart.
             gestured = true;
         }
-        else if (currentDirection == Directions.Down || currentDirection == 0)
+        else if (currentDirection == Directions.Down || currentDirection == Directions.Up)
         {
             if (angle > -135f && angle < 45f)
             {
@@ -184,7 +184,7 @@ public class GameManagerTutorial : MonoBehaviour
             nextDirection = currentDirection;
             gestured = true;
         }
-        else if (currentDirection == Directions.Down || currentDirection == 0)
+        else if (currentDirection == Directions.Down || currentDirection == Directions.Up)
         {
             if (angle > -135f && angle < 45f)
             {

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Animator))]
+public class ArrowController : MonoBehaviour
+{
+	public void ArrowMove ()
+	{
+		GetComponent<Animator> ().SetTrigger ("Arrow Move Trigger");
+	}
+}
