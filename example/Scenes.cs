@@ -216,9 +216,12 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>A collider two units high, so that a hopping snake still meets what stands on the ground.</summary>
 	static GameObject Box (GameObject go)
 	{
-		go.AddComponent<BoxCollider> ().center = new Vector3 (0, 0.5f, 0);
+		var box = go.AddComponent<BoxCollider> ();
+		box.center = new Vector3 (0, 1, 0);
+		box.size = new Vector3 (1, 2, 1);
 		return go;
 	}
 

@@ -49,6 +49,16 @@ public static class Play
 		return Find<Transform> (name) != null;
 	}
 
+	/// <summary>A coin of the level's prefab that its spawn rate keeps.</summary>
+	public static Coin Coin (int x, int y)
+	{
+		var prefab = Resources.Load<GameObject> ("Coin Prefab").GetComponent<Coin> ();
+		prefab.spawnRate = 1;
+		var coin = (GameObject)Object.Instantiate (prefab.gameObject, new Vector3 (x, 0, y), Quaternion.identity);
+		prefab.spawnRate = 0.25f;
+		return coin.GetComponent<Coin> ();
+	}
+
 	public static int Balance (string item)
 	{
 		return Soomla.Store.StoreInventory.GetItemBalance (item);
@@ -69,12 +79,26 @@ public static class Play
 		return food;
 	}
 
-	/// <summary>Turns the snake Up, away from the obstacles, and eats the level's foods, each put two cells ahead.</summary>
-	public static void Eat (int count)
+	/// <summary>Turns the snake Up, away from the obstacles, until the first food has spawned.</summary>
+	public static void Up ()
 	{
 		Engine.Step ();
 		EasyTouch.Swipe (90);
 		Engine.Run (1.05f);
+	}
+
+	/// <summary>Runs frames until the head steps to another cell.</summary>
+	public static void NextStep ()
+	{
+		for (int x = Head.x, y = Head.y; x == Head.x && y == Head.y;) {
+			Engine.Step ();
+		}
+	}
+
+	/// <summary>Turns the snake Up and eats the level's foods, each put two cells ahead of the head.</summary>
+	public static void Eat (int count)
+	{
+		Up ();
 		for (int i = 0; i < count; i++) {
 			PlaceFood (Head.x, Head.y + 4);
 			Engine.Run (1.1f);
