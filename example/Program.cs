@@ -12,7 +12,7 @@ public static class Program
 	{
 		Scenes.Setup ();
 		Engine.Load (Engine.Scenes [0]);
-		Engine.Step ();
+		Frame (Engine.Step);
 		Show ();
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
@@ -34,30 +34,31 @@ public static class Program
 		switch (words [0]) {
 		case "load":
 			Engine.Load (rest);
+			Frame (Engine.Step);
 			break;
 		case "wait":
 			Engine.Run (float.Parse (rest, CultureInfo.InvariantCulture));
 			break;
 		case "swipe":
 			EasyTouch.Swipe (float.Parse (rest, CultureInfo.InvariantCulture));
-			Engine.Step ();
+			Frame (Engine.Step);
 			break;
 		case "tap":
 			EasyTouch.Tap ();
-			Engine.Step ();
+			Frame (Engine.Step);
 			break;
 		case "key":
-			Engine.Press (KeyCode.Escape);
+			Frame (() => Engine.Press (KeyCode.Escape));
 			break;
 		case "press":
 			Press (Find (words [1]), words [2]);
-			Engine.Step ();
+			Frame (Engine.Step);
 			break;
 		case "toggle":
 			foreach (Toggle toggle in UnityEngine.Object.FindObjectsOfType<Toggle> ()) {
 				toggle.isOn = toggle.name == rest;
 			}
-			Engine.Step ();
+			Frame (Engine.Step);
 			break;
 		case "show":
 			Show ();
@@ -66,6 +67,16 @@ public static class Program
 			Console.WriteLine ("? commands: load <scene>, wait <seconds>, swipe <degrees>, tap, key escape, " +
 				"press <object> <Component>.<Method> [text], toggle <object>, show");
 			break;
+		}
+	}
+
+	/// <summary>Runs the frame of an input; when it loads a scene, also that scene's first frame.</summary>
+	static void Frame (Action frame)
+	{
+		string scene = Application.loadedLevelName;
+		frame ();
+		if (Application.loadedLevelName != scene) {
+			Engine.Step ();
 		}
 	}
 

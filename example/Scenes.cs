@@ -257,6 +257,7 @@ public static class Scenes
 	{
 		GameObject earned = Add<GEAnim> ("CoinAmountEarned").gameObject;
 		Text ("CoinAmountText", earned);
+		earned.SetActive (false);
 		return earned;
 	}
 
