@@ -6,14 +6,14 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-	public static readonly string[] Menus = { "01 Start", "02 Main Menu", "04 Character Select", "06 World Select", "07 Level Select", "08 Lottery", "08a Gift", "10 Tutorial" };
+	static readonly string[] screens = { "01 Start", "02 Main Menu", "04 Character Select", "06 World Select", "07 Level Select", "08 Lottery", "08a Gift", "10 Tutorial" };
 	static bool registered;
 
 	/// <summary>Sets the scene list and the builder, and registers the resources once.</summary>
 	public static void Setup ()
 	{
 		Engine.Scenes.Clear ();
-		Engine.Scenes.AddRange (Menus);
+		Engine.Scenes.AddRange (screens);
 		foreach (string world in WorldGenerator.WORLDS_IDs) {
 			Engine.Scenes.AddRange (Enumerable.Range (0, 12).Select (j => world + j));
 		}
@@ -141,12 +141,7 @@ public static class Scenes
 	{
 		var manager = Add<GameManagerTutorial> ("GameManager");
 		manager.cam = Add<Camera> ("MainCamera");
-		manager.GamePanel = Panel ("GamePanel", true);
-		manager.WinPanel = WinPanel ();
-		manager.LosePanel = Panel ("LosePanel", false);
-		manager.PausePanel = Make ("PausePanel", null, false);
-		manager.foodText = Text ("FoodText", manager.GamePanel);
-		manager.timeText = Text ("TimeText", manager.WinPanel);
+		(manager.GamePanel, manager.WinPanel, manager.LosePanel, manager.PausePanel, manager.foodText, manager.timeText) = GameUI ();
 		manager.HandAnimator = Add<Animator> ("Hand");
 		var values = Add<SceneController> ("SceneController");
 		values.foodGoal = 6;
@@ -160,12 +155,7 @@ public static class Scenes
 	{
 		var manager = Add<GameManagerClassic> ("GameManager");
 		manager.mainCamera = Add<Camera> ("MainCamera").gameObject;
-		manager.GamePanel = Panel ("GamePanel", true);
-		manager.WinPanel = WinPanel ();
-		manager.LosePanel = Panel ("LosePanel", false);
-		manager.PausePanel = Make ("PausePanel", null, false);
-		manager.foodText = Text ("FoodText", manager.GamePanel);
-		manager.timeText = Text ("TimeText", manager.WinPanel);
+		(manager.GamePanel, manager.WinPanel, manager.LosePanel, manager.PausePanel, manager.foodText, manager.timeText) = GameUI ();
 		manager.energyBar = Add<EnergyBar> ("EnergyBar", manager.GamePanel);
 		manager.ScoreScrollList = Make ("ScoreList", manager.WinPanel);
 		manager.ScoreEntryPanel = ScoreEntry ();
@@ -232,12 +222,13 @@ public static class Scenes
 		return panel;
 	}
 
-	static GameObject WinPanel ()
+	/// <summary>The game, win, lose and pause panels, the food text, and the win panel's stars and time text.</summary>
+	static (GameObject, GameObject, GameObject, GameObject, Text, Text) GameUI ()
 	{
-		GameObject panel = Panel ("WinPanel", false);
-		var stars = Add<StarsWinPanelController> ("Stars", panel);
+		GameObject game = Panel ("GamePanel", true), win = Panel ("WinPanel", false);
+		var stars = Add<StarsWinPanelController> ("Stars", win);
 		stars.stars = Enumerable.Range (1, 3).Select (i => Make ("Star" + i, stars.gameObject)).ToArray ();
-		return panel;
+		return (game, win, Panel ("LosePanel", false), Make ("PausePanel", null, false), Text ("FoodText", game), Text ("TimeText", win));
 	}
 
 	static GameObject ScoreEntry ()

@@ -98,7 +98,7 @@ namespace UnityEngine
 			Time.sinceLoad += Time.deltaTime;
 			foreach (MonoBehaviour b in Behaviours ().Where (b => !b.started && Ready (b))) {
 				b.started = true;
-				Run (b, Send (b, "Start") as IEnumerator);
+				StartRoutine (b, Send (b, "Start") as IEnumerator);
 			}
 			foreach (MonoBehaviour b in Behaviours ().Where (b => b.started)) {
 				if (Ready (b)) {
@@ -165,7 +165,7 @@ namespace UnityEngine
 			invokes.Add (Tuple.Create (b, method, Time.now + time));
 		}
 
-		internal static Coroutine Run (MonoBehaviour owner, IEnumerator routine)
+		internal static Coroutine StartRoutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			var c = new Coroutine { owner = owner, routine = routine };
 			if (routine != null) {

@@ -73,11 +73,6 @@ namespace UnityEngine
 		{
 			return base.GetHashCode ();
 		}
-
-		public override string ToString ()
-		{
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -243,12 +238,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
-			return Engine.Run (this, routine);
+			return Engine.StartRoutine (this, routine);
 		}
 
 		public Coroutine StartCoroutine (string methodName)
 		{
-			return Engine.Run (this, Engine.Send (this, methodName) as IEnumerator);
+			return Engine.StartRoutine (this, Engine.Send (this, methodName) as IEnumerator);
 		}
 
 		public static void print (object message)
