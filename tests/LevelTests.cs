@@ -196,8 +196,8 @@ public class ItemTests
 	[Fact]
 	public void CoinsSpawnFromSixToElevenSecondsAndTheHeadCollectsThem ()
 	{
-		var prefab = Resources.Load<GameObject> ("Coin Prefab").GetComponent<Coin> ();
 		Play.Level ();
+		var prefab = Resources.Load<GameObject> ("Coin Prefab").GetComponent<Coin> ();
 		prefab.spawnRate = 1;
 		Play.Up ();
 		Engine.Run (4.9f);
