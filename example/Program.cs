@@ -73,9 +73,9 @@ public static class Program
 	/// <summary>Runs the frame of an input; when it loads a scene, also that scene's first frame.</summary>
 	static void Frame (Action frame)
 	{
-		string scene = Application.loadedLevelName;
+		int loads = Engine.loads;
 		frame ();
-		if (Application.loadedLevelName != scene) {
+		if (Engine.loads != loads) {
 			Engine.Step ();
 		}
 	}

@@ -21,7 +21,7 @@ public class LevelUpController : MonoBehaviour
 		}
 		else
 		{
-			MainController.SwitchScene("02 Main Menu");
+			MainController.SwitchScene("02 Main menu");
 		}
 
 	}

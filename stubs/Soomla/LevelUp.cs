@@ -137,13 +137,11 @@ namespace Soomla.Levelup
 
 		public string ID { get; private set; }
 
-		public string Name;
 		public bool HigherBetter;
 
 		public Score (string id, string name, bool higherBetter)
 		{
 			ID = id;
-			Name = name;
 			HigherBetter = higherBetter;
 		}
 

@@ -10,8 +10,6 @@ namespace Soomla.Store
 {
 	public interface IStoreAssets
 	{
-		int GetVersion ();
-
 		VirtualCurrency[] GetCurrencies ();
 
 		VirtualGood[] GetGoods ();
@@ -35,12 +33,10 @@ namespace Soomla.Store
 	public class PurchaseWithMarket : PurchaseType
 	{
 		public string ProductId;
-		public double Price;
 
 		public PurchaseWithMarket (string productId, double price)
 		{
 			ProductId = productId;
-			Price = price;
 		}
 	}
 
@@ -58,16 +54,12 @@ namespace Soomla.Store
 
 	public abstract class VirtualItem
 	{
-		public string Name, Description;
-
 		public string ItemId { get; private set; }
 
 		public string ID { get { return ItemId; } }
 
 		protected VirtualItem (string name, string description, string itemId)
 		{
-			Name = name;
-			Description = description;
 			ItemId = itemId;
 		}
 
@@ -168,9 +160,7 @@ namespace Soomla.Store
 	{
 		public enum EquippingModel
 		{
-			LOCAL,
-			CATEGORY,
-			GLOBAL
+			CATEGORY
 		}
 
 		public EquippingModel Equipping;
@@ -184,12 +174,10 @@ namespace Soomla.Store
 
 	public class VirtualCategory
 	{
-		public string Name;
 		public List<string> GoodItemIds;
 
 		public VirtualCategory (string name, List<string> goodItemIds)
 		{
-			Name = name;
 			GoodItemIds = goodItemIds;
 		}
 	}

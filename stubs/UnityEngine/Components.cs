@@ -34,8 +34,6 @@ namespace UnityEngine
 		}
 
 		public void Play () { playedAt = Time.now; }
-
-		public void Stop () { playedAt = -1; }
 	}
 
 	public class AudioListener : Behaviour

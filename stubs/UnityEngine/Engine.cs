@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static List<string> Scenes = new List<string> ();
 		/// <summary>Builds the objects of the named scene, as Unity reads a scene file.</summary>
 		public static Action<string> SceneBuilder;
+		/// <summary>How many scenes have been loaded, reloads included.</summary>
+		public static int loads { get; private set; }
 
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<Object> destroyQueue = new List<Object> ();
@@ -66,14 +68,16 @@ namespace UnityEngine
 		/// <summary>Unloads the scene and builds the named one at once, as Unity does at launch.</summary>
 		public static void Load (string scene)
 		{
-			if (!Scenes.Contains (scene)) {
+			string listed = Scenes.FirstOrDefault (s => string.Equals (s, scene, StringComparison.OrdinalIgnoreCase));
+			if (listed == null) {
 				Debug.LogError ("Scene '" + scene + "' couldn't be loaded: it is not in the scene list");
 				return;
 			}
 			objects.Where (g => g.transform.parent == null).ToList ().ForEach (Remove);
 			Time.sinceLoad = 0;
-			loadedScene = scene;
-			Build (() => SceneBuilder (scene));
+			loadedScene = listed;
+			loads++;
+			Build (() => SceneBuilder (listed));
 		}
 
 		public static void Run (float seconds)

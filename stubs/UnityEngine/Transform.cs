@@ -34,11 +34,9 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return euler; } set { euler = value; } }
 
-		public Quaternion rotation { get { return Quaternion.Euler (euler); } set { euler = value.eulerAngles; } }
+		public Quaternion rotation { set { euler = value.eulerAngles; } }
 
-		public Transform parent { get { return parentTransform; } set { SetParent (value, true); } }
-
-		public int childCount { get { return children.Count; } }
+		public Transform parent { get { return parentTransform; } }
 
 		public void SetParent (Transform newParent, bool worldPositionStays)
 		{

@@ -58,8 +58,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles;
 
 		public static Quaternion identity { get { return new Quaternion (); } }
-
-		public static Quaternion Euler (Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
 	}
 
 	public struct Color
