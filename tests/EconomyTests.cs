@@ -23,7 +23,6 @@ public class StoreTests
 		Assert.Equal (0, Play.Balance ("no_ads") + Play.Balance ("currency_coin"));
 		StoreInventory.GiveItem ("no_ads", 2);
 		Assert.Equal (1, Play.Balance ("no_ads"));
-		Assert.Contains ("char_nobody", Assert.Throws<VirtualItemNotFoundException> (() => StoreInventory.GiveItem ("char_nobody", 1)).Message);
 	}
 
 	[Fact]

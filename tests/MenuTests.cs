@@ -19,11 +19,14 @@ public class CharacterSelectTests
 	}
 
 	[Fact]
-	public void PlayEquipsTheFirstChosenAndBuyAsksBillingForTheLastUnpaid ()
+	public void PlayEquipsTheFirstChosenAndBuyGetsTheLastChosen ()
 	{
 		CharacterSelectController select = Select ("char_cat", "char_dog");
+		Billing.Pays = true;
 		select.ButtonBuy ();
-		Assert.Equal (0, Play.Balance ("char_dog"));
+		Billing.Pays = false;
+		Assert.Equal (1, Play.Balance ("char_dog"));
+		Assert.Equal (0, Play.Balance ("char_cat"));
 		select.ButtonPlay ();
 		Engine.Step ();
 		Assert.Equal ("char_cat", MainController.CurrentCharacterID);
@@ -128,10 +131,10 @@ public class SmallPartTests
 		Engine.Run (1.05f);
 		var look = new GameObject ("LookAtLost").AddComponent<LookAtLost> ();
 		Engine.Step ();
-		look.lostBit = Play.PlaceFood (Play.Head.x, Play.Head.y + 6).gameObject;
+		look.lostBit = Play.PlaceFood (Play.Head.x - 6, Play.Head.y).gameObject;
 		Engine.Step ();
 		Assert.Equal (Play.Head.transform.position.x, look.transform.position.x);
-		Assert.Equal (0, look.transform.eulerAngles.y);
+		Assert.Equal (-90, look.transform.eulerAngles.y, 3);
 	}
 
 	[Fact]

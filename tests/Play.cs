@@ -11,6 +11,7 @@ public static class Play
 	public static void Start (bool tutorialDone = true)
 	{
 		KeyValueStorage.Purge ();
+		Soomla.Store.Billing.Pays = false;
 		FB.Logout ();
 		Time.timeScale = 1;
 		UnityEngine.Random.InitState (7);

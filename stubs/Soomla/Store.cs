@@ -1,6 +1,6 @@
 // Small working replacement for the Soomla store, in memory: the catalogue that SoomlaStore.Initialize registers,
 // balances, virtual-item purchases and equipping, and the balance events. Market purchases go to billing, which is not
-// on these machines: it answers unpaid and nothing is given.
+// on these machines: it answers unpaid and nothing is given, unless a test's own call sets Billing.Pays.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -224,6 +224,12 @@ namespace Soomla.Store
 		}
 	}
 
+	/// <summary>Billing answers unpaid; only a test's own call sets Pays.</summary>
+	public static class Billing
+	{
+		public static bool Pays;
+	}
+
 	public static class StoreInventory
 	{
 		public static int GetItemBalance (string itemId)
@@ -241,13 +247,15 @@ namespace Soomla.Store
 			StoreInfo.Get (itemId).Give (-amount);
 		}
 
-		/// <summary>A virtual-item price is taken when the balance covers it; a market price goes to billing, unpaid.</summary>
+		/// <summary>A virtual-item price is taken when the balance covers it; a market price goes to billing.</summary>
 		public static void BuyItem (string itemId)
 		{
 			var item = (PurchasableVirtualItem)StoreInfo.Get (itemId);
 			var market = item.PurchaseType as PurchaseWithMarket;
 			var price = item.PurchaseType as PurchaseWithVirtualItem;
-			if (market != null) {
+			if (market != null && Billing.Pays) {
+				GiveItem (itemId, 1);
+			} else if (market != null) {
 				Debug.Log ("Billing: " + market.ProductId + " was not paid");
 			} else if (GetItemBalance (price.TargetItemId) < price.Amount) {
 				Debug.Log ("Not enough " + price.TargetItemId + " to buy " + itemId);
