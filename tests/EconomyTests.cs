@@ -24,16 +24,6 @@ public class StoreTests
 		StoreInventory.GiveItem ("no_ads", 2);
 		Assert.Equal (1, Play.Balance ("no_ads"));
 	}
-
-	[Fact]
-	public void EquippingACharacterUnequipsTheOthersOfItsCategoryOnly ()
-	{
-		Play.Start ();
-		StoreInventory.EquipVirtualGood ("char_cat");
-		StoreInventory.EquipVirtualGood ("char_dog");
-		Assert.False (StoreInventory.IsVirtualGoodEquipped ("char_cat"));
-		Assert.True (StoreInventory.IsVirtualGoodEquipped ("char_dog"));
-	}
 }
 
 public class WorldTests

@@ -27,6 +27,7 @@ public class CharacterSelectTests
 		Billing.Pays = false;
 		Assert.Equal (1, Play.Balance ("char_dog"));
 		Assert.Equal (0, Play.Balance ("char_cat"));
+		StoreInventory.EquipVirtualGood ("char_dog");
 		select.ButtonPlay ();
 		Engine.Step ();
 		Assert.Equal ("char_cat", MainController.CurrentCharacterID);

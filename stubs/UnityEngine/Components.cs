@@ -42,7 +42,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public float duration = 1;
+		const float duration = 1;
 		[NonSerialized] double playedAt = -1;
 
 		public void Play () { playedAt = Time.now; }
