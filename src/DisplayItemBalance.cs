@@ -10,8 +10,8 @@ public class DisplayItemBalance : MonoBehaviour
 	private void Awake()
 	{
 		int balance = Soomla.Store.StoreInventory.GetItemBalance(itemID);
-		// At zero or less, both the text and this object are hidden, but the subscription below
-		// still happens.
+		// At zero or less, both the text and this object are hidden; the subscription below shows
+		// them again once the balance rises.
 		if (balance <= 0)
 		{
 			itemBalanceText.gameObject.SetActive(false);
@@ -28,6 +28,12 @@ public class DisplayItemBalance : MonoBehaviour
 
 	private void onGoodBalanceChanged(Soomla.Store.VirtualGood virtualGood, int amount, int added)
 	{
-		itemBalanceText.text = Soomla.Store.StoreInventory.GetItemBalance(itemID).ToString();
+		int balance = Soomla.Store.StoreInventory.GetItemBalance(itemID);
+		itemBalanceText.text = balance.ToString();
+		if (balance > 0)
+		{
+			itemBalanceText.gameObject.SetActive(true);
+			gameObject.SetActive(true);
+		}
 	}
 }

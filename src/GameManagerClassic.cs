@@ -850,6 +850,7 @@ public class GameManagerClassic : MonoBehaviour
 			arrowGO.SetActive (true);
 			arrowGO.transform.position = new Vector3 (x, 0, y);
 			arrowController.ArrowMove ();
+			CancelInvoke ("DeactivateArrow");
 			Invoke ("DeactivateArrow", 3.5f);
 			if (lostSounds != null && !gameOver && lostSounds.Length > 0) {
 				StartCoroutine (PlaySounds (lostSounds, 0.5f));
@@ -922,6 +923,7 @@ public class GameManagerClassic : MonoBehaviour
 
 	void GetLeaderBoardFailure (int status, int reasonCode, string statusMessage, object cbObject)
 	{
+		ShowLeaderboars (null);
 	}
 
 	#endregion

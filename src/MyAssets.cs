@@ -520,7 +520,7 @@ public class MyAssets : IStoreAssets {
 		// array, because Soomla only knows the items it is given here.
 		return new VirtualGood[] { NO_ADS_LVTG, MAGNET_SU, SCISSOR_SU, PREMIUM_WORLD1_LVLS_GATE_LFVG, PREMIUM_WORLD2_LVLS_GATE_LFVG,
                                     PREMIUM_WORLD3_LVLS_GATE_LFVG, PURCHASABLE_WORLD2_WORLD_GATE_LFVG, PURCHASABLE_WORLD3_WORLD_GATE_LFVG, TEN_MAGNET_PACK,
-                                    CHAR_BUNNY_LF, CHAR_CAT_LF, CHAR_DOG_LF, CHAR_DUCK_LF, CHAR_MOUSE_LF, CHAR_CAT_LF, CHAR_PENGUIN_LF,
+                                    CHAR_BUNNY_LF, CHAR_CAT_LF, CHAR_DOG_LF, CHAR_DUCK_LF, CHAR_MOUSE_LF, CHAR_PENGUIN_LF,
                                     CHAR_HEDGEHOG_LF, CHAR_COW_LF, CHAR_SQUIRREL_LF, CHAR_SNAIL_LF, CHAR_TORTOISE_LF,
                                     CHAR_GIRAFFE_LF, CHAR_BEAR_LF, CHAR_BULL_LF, CHAR_CHICKEN_LF, CHAR_ELEPHANT_LF,
                                     CHAR_FOX_LF, CHAR_HIPPO_LF, CHAR_LION_LF, CHAR_MONKEY_LF, CHAR_PARROT_LF, CHAR_SEAL_LF };

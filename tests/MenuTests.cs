@@ -97,6 +97,9 @@ public class MenuTests
 		Assert.Equal ("2", Play.Find<Text> ("magnet_vg_text").text);
 		StoreInventory.TakeItem ("magnet_vg", 1);
 		Assert.Equal ("1", Play.Find<Text> ("magnet_vg_text").text);
+		StoreInventory.GiveItem ("scissor_vg", 3);
+		Assert.True (Play.Shown ("scissor_vg_balance"));
+		Assert.Equal ("3", Play.Find<Text> ("scissor_vg_text").text);
 	}
 }
 

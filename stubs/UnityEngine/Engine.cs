@@ -169,6 +169,11 @@ namespace UnityEngine
 			invokes.Add (Tuple.Create (b, method, Time.now + time));
 		}
 
+		internal static void CancelInvoke (MonoBehaviour b, string method)
+		{
+			invokes.RemoveAll (i => i.Item1 == b && i.Item2 == method);
+		}
+
 		internal static Coroutine StartRoutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			var c = new Coroutine { owner = owner, routine = routine };
