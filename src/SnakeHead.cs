@@ -42,7 +42,7 @@ public class SnakeHead : SnakeBit {
 		// Get all the Animator components in the children.
 		animators = GetComponentsInChildren<Animator> ();
 		
-		// Set the Ro tation and last direction as starting direction.
+		// Set the rotation and last direction as starting direction.
 		iTweenExtensions.RotateTo (gameObject, new Vector3 (0f, (int)currentDirection, 0f), 0f, 0f);
 		lastDirection = currentDirection;
 
@@ -73,7 +73,7 @@ public class SnakeHead : SnakeBit {
 			jumpClip = (AudioClip)Resources.Load ("Sounds/Default/jump");
 		}
 		if (foodClip == null){
-			foodClip = (AudioClip)Resources.Load("Sounds/Default/food") as AudioClip;
+			foodClip = (AudioClip)Resources.Load("Sounds/Default/food");
 		}
 		if (dieClip == null){
 			dieClip = (AudioClip)Resources.Load ("Sounds/Default/die");
@@ -104,19 +104,19 @@ public class SnakeHead : SnakeBit {
 		var rayDirection = new Vector3 ();
 		var rayOrigin = new Vector3 (x, 0.5f, y);
 		switch (direction) {
-		case global::Directions.Up:
+		case Directions.Up:
 			tempY += SnakeBit.moveUnits;
 			rayDirection.z = 1;
 			break;
-		case global::Directions.Down:
+		case Directions.Down:
 			tempY -= SnakeBit.moveUnits;
 			rayDirection.z = -1;
 			break;
-		case global::Directions.Left:
+		case Directions.Left:
 			tempX -= SnakeBit.moveUnits;
 			rayDirection.x = -1;
 			break;
-		case global::Directions.Right:
+		case Directions.Right:
 			rayDirection.x = 1;
 			tempX += SnakeBit.moveUnits;
 			break;
@@ -128,7 +128,7 @@ public class SnakeHead : SnakeBit {
 		// on the head itself, then switched back on.
 		col.enabled = false;
 		collectRay = new Ray (rayOrigin, rayDirection);
-		// Range 2 reaches the next cell for a one-unit step; food found there is eaten in place of
+		// Range 2 reaches the next cell, moveUnits away; food found there is eaten in place of
 		// a plain move.
 		rayHit = Physics.Raycast (collectRay, out hit, 2f);
 		col.enabled = true;
@@ -204,19 +204,19 @@ public class SnakeHead : SnakeBit {
 			var Multiplier = new Vector3(-1,-1,-1);
 
 			switch(currentDirection){
-			case global::Directions.Up:
+			case Directions.Up:
 				shakeRange = new Vector3(0.1f, 0.02f, 0.05f);
 				Multiplier = new Vector3(-1,-1,1);
 				break;
-			case global::Directions.Down:
+			case Directions.Down:
 				shakeRange = new Vector3(0.1f, 0.02f, -0.05f);
 				Multiplier = new Vector3(-1,-1,1);
 				break;
-			case global::Directions.Left:
+			case Directions.Left:
 				shakeRange = new Vector3(-0.05f, 0.02f, 0.1f);
 				Multiplier = new Vector3(1,-1,-1);
 				break;
-			case global::Directions.Right:
+			case Directions.Right:
 				shakeRange = new Vector3(0.05f, 0.02f, 0.1f);
 				Multiplier = new Vector3(1,-1,-1);
 				break; 
@@ -502,19 +502,19 @@ public class SnakeHead : SnakeBit {
 		var rayDirection = new Vector3 ();
 		var rayOrigin = new Vector3 (x, 0.5f, y);
 		switch (direction) {
-		case global::Directions.Up:
+		case Directions.Up:
 			tempY += SnakeBit.moveUnits;
 			rayDirection.z = 1;
 			break;
-		case global::Directions.Down:
+		case Directions.Down:
 			tempY -= SnakeBit.moveUnits;
 			rayDirection.z = -1;
 			break;
-		case global::Directions.Left:
+		case Directions.Left:
 			tempX -= SnakeBit.moveUnits;
 			rayDirection.x = -1;
 			break;
-		case global::Directions.Right:
+		case Directions.Right:
 			rayDirection.x = 1;
 			tempX += SnakeBit.moveUnits;
 			break;
