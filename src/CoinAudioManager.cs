@@ -14,7 +14,6 @@ public class CoinAudioManager : MonoBehaviour {
 	{ 
 		source.Play();
 		// A pitch between 0.6 and 0.8 varies the sound between pickups.
-		float r = UnityEngine.Random.Range(0.6f, 0.8f);
-		source.pitch = r;
+		source.pitch = UnityEngine.Random.Range(0.6f, 0.8f);
 	}
 }

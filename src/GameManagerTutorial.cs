@@ -331,7 +331,7 @@ public class GameManagerTutorial : MonoBehaviour
         nextDirection = currentDirection;
 
         arrowGO = Resources.Load("Arrow Prefab") as GameObject;
-        arrowGO = Instantiate(arrowGO) as GameObject;
+        arrowGO = Instantiate(arrowGO);
         arrowController = arrowGO.GetComponent<ArrowController>();
         arrowGO.SetActive(false);
     }
@@ -369,7 +369,7 @@ public class GameManagerTutorial : MonoBehaviour
 
     void SpawnFood(Vector2 position)
     {
-        GameObject food = Instantiate(foodObject) as GameObject;
+        GameObject food = Instantiate(foodObject);
         food.transform.position = new Vector3(position.x, 0f, position.y);
         food.tag = "Food";
         food.AddComponent<LookAtHero>();
@@ -574,8 +574,7 @@ public class GameManagerTutorial : MonoBehaviour
     private int CalculateTime()
     {
         // This truncates, so 37.9 s gives 37.
-        int time = (int)Time.timeSinceLevelLoad;
-        return time;
+        return (int)Time.timeSinceLevelLoad;
     }
 
     public void LoadFirstLevel()
