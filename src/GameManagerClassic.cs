@@ -386,7 +386,7 @@ public class GameManagerClassic : MonoBehaviour
 					tries++;
 				}
 			} while(!CanSpawn (new Vector2 (x, y)));
-			GameObject coin = Instantiate (coinGO, new Vector3 (x, 0, y), Quaternion.identity) as GameObject;
+			Instantiate (coinGO, new Vector3 (x, 0, y), Quaternion.identity);
 			Invoke ("SpawnCoin", Random.Range (8f, 11f));
 			
 		}
@@ -652,7 +652,7 @@ public class GameManagerClassic : MonoBehaviour
 			checkForCollision = true;
 			// A repeated direction does nothing here and leaves nextDirection set, so Update keeps
 			// calling Move until the else branch takes the step.
-			if (nextDirection != currentDirection && nextDirection != Directions.Null && nextDirection != Directions.Null) {
+			if (nextDirection != currentDirection && nextDirection != Directions.Null) {
 				Directions saved = nextDirection;
 				currentDirection = saved;
 				nextDirection = Directions.Null;
@@ -680,7 +680,7 @@ public class GameManagerClassic : MonoBehaviour
 	/// </summary>
 	public Directions Reverse (Directions direction)
 	{
-		Directions reversedDirection = new Directions();
+		Directions reversedDirection;
 		switch (direction) {
 		case Directions.Left:
 			reversedDirection = Directions.Right;
@@ -834,8 +834,7 @@ public class GameManagerClassic : MonoBehaviour
 	{
 		// timeSinceLevelLoad follows Time.timeScale, so paused time is not counted. The cast
 		// truncates, so 20.9 s counts as 20.
-		float finalTime = Time.timeSinceLevelLoad;
-		time = (int)finalTime;
+		time = (int)Time.timeSinceLevelLoad;
 	}
 
 	#endregion
@@ -1043,8 +1042,7 @@ public class GameManagerClassic : MonoBehaviour
 								script.backgorundImage.color = color3;
 							}
 							i++;
-							Sprite avatar = null;
-							avatar = Resources.Load<Sprite> ("Characters/" + pace.char_id + "/img");
+							Sprite avatar = Resources.Load<Sprite> ("Characters/" + pace.char_id + "/img");
 							if (avatar != null) {
 								script.avatarImage.sprite = avatar;
 							}
@@ -1067,8 +1065,7 @@ public class GameManagerClassic : MonoBehaviour
 					}
 					i++;
 					if (member.data != null) {
-						Sprite avatar = null;
-						avatar = Resources.Load<Sprite> ("Characters/" + member.data.char_id + "/img");
+						Sprite avatar = Resources.Load<Sprite> ("Characters/" + member.data.char_id + "/img");
 						if (avatar != null) {
 							script.avatarImage.sprite = avatar;
 						}
@@ -1133,8 +1130,7 @@ public class GameManagerClassic : MonoBehaviour
 
 	int? RecalculateScoreFromBC (int? score)
 	{
-		int? scoreInt = score != null ? (int?)(score.Value * -1) : null;
-		return scoreInt;
+		return score != null ? (int?)(score.Value * -1) : null;
 	}
 
 	#endregion
