@@ -916,8 +916,8 @@ public class GameManagerClassic : MonoBehaviour
 
 	void GetLeaderboardSuccess (string responseData, object cbObject)
 	{
-		RootObject myDeserializedClass = JsonMapper.ToObject<RootObject> (responseData);
-		ShowLeaderboars (myDeserializedClass);
+		RootObject leaderboard = JsonMapper.ToObject<RootObject> (responseData);
+		ShowLeaderboars (leaderboard);
 	}
 
 	void GetLeaderBoardFailure (int status, int reasonCode, string statusMessage, object cbObject)
@@ -1004,9 +1004,9 @@ public class GameManagerClassic : MonoBehaviour
 	public void ShowLeaderboars (RootObject leaderboardRoot)
 	{
 		int i = 1;
-		Color color = new Color (244f / 255f, 111f / 255f, 110f / 255f, 255f / 255f); 
-		Color color2 = new Color (233f / 255f, 195f / 255f, 120f / 255f, 255f / 255f);
-		Color color3 = new Color (26f / 255f, 209f / 255f, 255f / 255f, 255f / 255f);
+		Color playerColor = new Color (244f / 255f, 111f / 255f, 110f / 255f, 255f / 255f); 
+		Color evenRowColor = new Color (233f / 255f, 195f / 255f, 120f / 255f, 255f / 255f);
+		Color oddRowColor = new Color (26f / 255f, 209f / 255f, 255f / 255f, 255f / 255f);
 		ScoreEntryController script = null;
 
 		if (ScoreScrollList != null) {
@@ -1037,9 +1037,9 @@ public class GameManagerClassic : MonoBehaviour
 							// Rows alternate between two colours by the running count i, which
 							// pacemaker and member rows share.
 							if (i % 2 == 0) {
-								script.backgorundImage.color = color2;
+								script.backgorundImage.color = evenRowColor;
 							} else {
-								script.backgorundImage.color = color3;
+								script.backgorundImage.color = oddRowColor;
 							}
 							i++;
 							Sprite avatar = Resources.Load<Sprite> ("Characters/" + pace.char_id + "/img");
@@ -1059,9 +1059,9 @@ public class GameManagerClassic : MonoBehaviour
 					script.textName.text = member.name;
 					script.textScore.text = recalculatedScore + "s";
 					if (i % 2 == 0) {
-						script.backgorundImage.color = color2;
+						script.backgorundImage.color = evenRowColor;
 					} else {
-						script.backgorundImage.color = color3;
+						script.backgorundImage.color = oddRowColor;
 					}
 					i++;
 					if (member.data != null) {
@@ -1095,10 +1095,10 @@ public class GameManagerClassic : MonoBehaviour
 						script = tempGO.GetComponent<ScoreEntryController> ();
 						script.textName.text = "You";
 						script.textScore.text = bestScore + "s";
-						script.backgorundImage.color = color;
-						Sprite avatar2 = Resources.Load<Sprite> ("Characters/" + current_char_id + "/img");
-						if (avatar2 != null) {
-							script.avatarImage.sprite = avatar2;
+						script.backgorundImage.color = playerColor;
+						Sprite playerAvatar = Resources.Load<Sprite> ("Characters/" + current_char_id + "/img");
+						if (playerAvatar != null) {
+							script.avatarImage.sprite = playerAvatar;
 						}
 					}
 				}
@@ -1109,9 +1109,9 @@ public class GameManagerClassic : MonoBehaviour
 				script.textScore.text = pace.time + "s";
 				script.additionalInfo.gameObject.SetActive (true);
 				if (i % 2 == 0) {
-					script.backgorundImage.color = color2;
+					script.backgorundImage.color = evenRowColor;
 				} else {
-					script.backgorundImage.color = color3;
+					script.backgorundImage.color = oddRowColor;
 				}
 				i++;
 				Sprite avatar = Resources.Load<Sprite> ("Characters/" + pace.char_id + "/img");
@@ -1157,7 +1157,7 @@ public class GameManagerClassic : MonoBehaviour
 	/// LitJson maps by member name, so these names must match the keys of the brainCloud response.
 	/// Nullable members stay null when a key is missing or null.
 	/// </summary>
-	public class Data2
+	public class MemberData
 	{
 		public string char_id { get; set; }
 	}
@@ -1173,7 +1173,7 @@ public class GameManagerClassic : MonoBehaviour
 
 		public int? score { get; set; }
 
-		public Data2 data { get; set; }
+		public MemberData data { get; set; }
 
 		public long? createdAt { get; set; }
 
