@@ -341,7 +341,8 @@ public class GameManagerTutorial : MonoBehaviour
         arrowGO.SetActive(true);
         arrowGO.transform.position = new Vector3(x, 0f, y);
         arrowController.ArrowMove();
-        // A second loss within 2 s cancels the first hide, so the arrow hides 2 s after the later call.
+        // A second loss within 2 s cancels the first hide, so the arrow hides 2 s after the later
+        // call.
         CancelInvoke("DeactivateArrow");
         Invoke("DeactivateArrow", 2f);
     }
